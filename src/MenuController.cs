@@ -56,6 +56,11 @@ public class MenuController : MonoBehaviour
         // before this runs, as Player.OnStartLocalPlayer does.
         playerLook = GetComponent<PlayerInteract>().playerLook;
         playerMovement = playerLook.playerMovement;
+        // The camera is made at run time, so its two looks are taken here: third person first.
+        thirdPerson = playerLook;
+        firstPerson = playerLook.GetComponents<PlayerLook>()[1];
+        firstPerson.playerMovement = playerMovement;
+        firstPerson.OnConnected();
     }
 
     private void Update()
