@@ -55,7 +55,6 @@ namespace UnityEngine.InputSystem
         public readonly record struct CallbackContext(Vector2 value, int phase)
         {
             public bool started => phase == 1;
-            public bool performed => phase == 2;
             public bool canceled => phase == 3;
             public T ReadValue<T>() => (T)(typeof(T) == typeof(float) ? value.x : (object)value);
             public bool ReadValueAsButton() => value.x >= 0.5f;
