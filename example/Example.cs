@@ -75,7 +75,7 @@ public static class Example
             if (t is RectTransform rect) { line += " size " + rect.sizeDelta; }
             if (t.localScale != Vector3.one) { line += " scale " + t.localScale.x.ToString("F2", CultureInfo.InvariantCulture); }
             if (t.localEulerAngles != Vector3.zero) { line += " angles " + t.localEulerAngles; }
-            if (t.TryGetComponent(out Renderer renderer)) { line += " materials " + renderer.materials.Length; }
+            if (t.TryGetComponent(out Renderer renderer)) { line += " materials " + renderer.sharedMaterials.Length; }
             if (t.TryGetComponent(out TextMeshProUGUI text)) { line += " \"" + text.text?.Replace("\n", "\\n") + "\""; }
             Console.WriteLine(line);
         }

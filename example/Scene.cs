@@ -17,7 +17,7 @@ public static class Scene
         GameObject part = Body("Airship Part", new Vector3(0, 0, 8), 1);
         AirshipPart airshipPart = part.AddComponent<AirshipPart>();
         airshipPart.renderers = new[] { part.AddComponent<Renderer>() };
-        airshipPart.renderers[0].materials = new[] { new Material() };
+        airshipPart.renderers[0].sharedMaterials = new[] { new Material() };
         airshipPart.titleText = "Hull Plate";
         airshipPart.textLeft = "Mass\nLift\nDrag";
         airshipPart.textRight = "40\n-5\n2";

@@ -213,8 +213,9 @@ public class MenuController : MonoBehaviour
         // trigger gameplay. Both the complete and cancel paths turn it back on.
         inputManager.Disable();
         // Escape can't be bound because it cancels the rebind. The 0.1 s wait lets a second
-        // control that matches the same press take priority.
-        var rebind = inputAction.PerformInteractiveRebinding().WithControlsExcluding("/Keyboard/Escape").WithCancelingThrough("/Keyboard/Escape").OnMatchWaitForAnother(0.1f)
+        // control that matches the same press take priority. Movement's binding 0 is its composite,
+        // so its first part (up), the key GetInputKeybind shows, is the one rebound.
+        var rebind = inputAction.PerformInteractiveRebinding(binding == RebindButton.InputBindings.Movement ? 1 : 0).WithControlsExcluding("/Keyboard/Escape").WithCancelingThrough("/Keyboard/Escape").OnMatchWaitForAnother(0.1f)
         .OnComplete(operation => {
             // The callback gets null when the rebind was canceled, otherwise the formatted name of
             // the new control.

@@ -453,10 +453,10 @@ public class PlayerInteract : NetworkBehaviour
                         // and fill pair appended when the part gained focus; anything else
                         // appending materials to these renderers in between would be stripped
                         // instead.
-                        List<Material> matList = focusedAirshipPart.renderers[i].materials.ToList();
+                        List<Material> matList = focusedAirshipPart.renderers[i].sharedMaterials.ToList();
                         matList.RemoveAt(matList.Count - 1);
                         matList.RemoveAt(matList.Count - 1);
-                        focusedAirshipPart.renderers[i].materials = matList.ToArray();
+                        focusedAirshipPart.renderers[i].sharedMaterials = matList.ToArray();
                     }
                 }
             
@@ -467,10 +467,10 @@ public class PlayerInteract : NetworkBehaviour
                 // exactly two were added.
                 for (int i = 0; i < focusedAirshipPart.renderers.Length; i++)
                 {
-                    List<Material> matList = focusedAirshipPart.renderers[i].materials.ToList();
+                    List<Material> matList = focusedAirshipPart.renderers[i].sharedMaterials.ToList();
                     matList.Add(outlineMaskMaterial);
                     matList.Add(outlineFillMaterial);
-                    focusedAirshipPart.renderers[i].materials = matList.ToArray();
+                    focusedAirshipPart.renderers[i].sharedMaterials = matList.ToArray();
                 }
             }
         }
@@ -480,10 +480,10 @@ public class PlayerInteract : NetworkBehaviour
             // before it is forgotten; skipping this would leave the outline drawn on it.
             for (int i = 0; i < focusedAirshipPart.renderers.Length; i++)
             {
-                List<Material> matList = focusedAirshipPart.renderers[i].materials.ToList();
+                List<Material> matList = focusedAirshipPart.renderers[i].sharedMaterials.ToList();
                 matList.RemoveAt(matList.Count - 1);
                 matList.RemoveAt(matList.Count - 1);
-                focusedAirshipPart.renderers[i].materials = matList.ToArray();
+                focusedAirshipPart.renderers[i].sharedMaterials = matList.ToArray();
             }
 
             focusedAirshipPart = null;

@@ -68,14 +68,14 @@ public class InteractTests : SceneTest
     [Fact]
     public void HoverOutlinesThePartAndShowsItsInfoUntilLookingAway()
     {
-        Assert.Equal(3, part.renderers[0].materials.Length);
+        Assert.Equal(3, part.renderers[0].sharedMaterials.Length);
         Assert.Equal("Hull Plate", look.interactionTitleText.text);
         Assert.Equal(90 + 2 * 65, look.interactionDetailBKG.sizeDelta.y, 2);
         Assert.Equal(new Vector3(200, 100), look.interactionTitleBKG.localPosition);
 
         Turn(180, 0);
         Engine.RunFrames(60);
-        Assert.Single(part.renderers[0].materials);
+        Assert.Single(part.renderers[0].sharedMaterials);
         Assert.False(look.interactionTitleBKG.gameObject.activeSelf);
     }
 

@@ -113,6 +113,10 @@ public class MenuTests : SceneTest
         Set("/Keyboard/j", 1);
         Set("/Keyboard/j", 0);
         Assert.Equal("J", jump.label.text);
+        RebindButton movement = Button(RebindButton.InputBindings.Movement);
+        movement.OnClick();
+        Click("/Keyboard/upArrow");
+        Assert.Equal("Up Arrow", movement.label.text);
         menu.MenuPressed();
 
         Set("/Keyboard/space", 1, 0, 5);
@@ -121,6 +125,13 @@ public class MenuTests : SceneTest
         Set("/Keyboard/j", 1, 0, 5);
         Set("/Keyboard/j", 0);
         Assert.True(player.position.y > 0.5f);
+
+        // Only Movement's up part is rebound: the new key walks forward, S still walks back.
+        Set("/Keyboard/upArrow", 1, 0, 30);
+        Set("/Keyboard/upArrow", 0);
+        Set("/Keyboard/s", 1, 0, 15);
+        Set("/Keyboard/s", 0);
+        Assert.Equal(1.5f, player.position.z, 2);
     }
 
     [Fact]

@@ -63,12 +63,14 @@ namespace UnityEngine.InputSystem
 
     public static class InputActionRebindingExtensions
     {
-        public static RebindingOperation PerformInteractiveRebinding(this InputAction action) => new() { action = action };
+        /// <summary>A composite's binding 0 is the composite itself, and its parts follow it from 1.</summary>
+        public static RebindingOperation PerformInteractiveRebinding(this InputAction action, int bindingIndex = -1) => new() { action = action, bindingIndex = bindingIndex };
 
         public class RebindingOperation : IDisposable
         {
             internal static RebindingOperation current;
             internal InputAction action;
+            internal int bindingIndex;
             readonly List<string> excluded = new();
             string cancelPath;
             Action<RebindingOperation> onComplete, onCancel;
@@ -113,7 +115,10 @@ namespace UnityEngine.InputSystem
                 if (current == this) { current = null; }
             }
 
-            /// <summary>The canceling path cancels, an excluded one is passed over, any other becomes the action's first control.</summary>
+            /// <summary>
+            /// The canceling path cancels, an excluded one is passed over, any other overrides the target
+            /// binding, or every binding of the action when none was given.
+            /// </summary>
             internal void Press(InputControl control)
             {
                 if (string.Equals(control.path, cancelPath, StringComparison.OrdinalIgnoreCase))
@@ -125,7 +130,12 @@ namespace UnityEngine.InputSystem
                 else if (!excluded.Contains(control.path, StringComparer.OrdinalIgnoreCase))
                 {
                     current = null;
-                    selectedControl = action.controls[0] = control;
+                    selectedControl = control;
+                    int first = action.controls.Length == 4 ? 1 : 0;
+                    for (int i = 0; i < action.controls.Length; i++)
+                    {
+                        if (bindingIndex < 0 || bindingIndex == i + first) { action.controls[i] = control; }
+                    }
                     onComplete?.Invoke(this);
                 }
             }

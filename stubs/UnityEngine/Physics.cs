@@ -52,7 +52,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material[] materials;
+        public Material[] sharedMaterials;
     }
 
     public class Material : Object
