@@ -220,10 +220,10 @@ public class MenuController : MonoBehaviour
             // The callback gets null when the rebind was canceled, otherwise the formatted name of
             // the new control.
             callback.Invoke(operation.canceled ? null : InputManager.FormatKeybindString(operation.selectedControl.name));
-            var oldPath = operation.selectedControl.path;
+            var newPath = operation.selectedControl.path;
             operation.Dispose();
             inputManager.Enable();
-            print("REBOUND KEY TO " + oldPath);
+            print("REBOUND KEY TO " + newPath);
         })
         .OnCancel(operation => {
             callback.Invoke(null);
