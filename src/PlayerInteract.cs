@@ -319,7 +319,7 @@ public class PlayerInteract : NetworkBehaviour
             currentCollectable.Collect(transform, this);
             
             //check for interact info interface
-            if (collectable as IInteractInfo is { } info)
+            if (collectable is IInteractInfo info)
             {
                 interactInfoActive = true;
                 
@@ -489,7 +489,7 @@ public class PlayerInteract : NetworkBehaviour
             focusedAirshipPart = null;
         }
         
-        var info = default(IInteractInfo);
+        IInteractInfo info = null;
 
         // The hover panel only tracks the view while nothing is held or inspected, so it never
         // replaces the panel of a carried item.
