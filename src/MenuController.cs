@@ -128,7 +128,7 @@ public class MenuController : MonoBehaviour
     }
     /// <summary>
     /// Like MenuPressed's back step, this releases the locks on reaching 0. Calling it while
-    /// already at 0 drops subMenu below zero and decrements the locks anyway.
+    /// already at 0 drops subMenu below zero and leaves the locks as they are.
     /// </summary>
     public void DecreaseSubMenu()
     {

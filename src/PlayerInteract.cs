@@ -371,7 +371,7 @@ public class PlayerInteract : NetworkBehaviour
                 //call the BeginInteract function to start interacting
                 currentInspectable.BeginInteract(this);
             }
-            //item isn't inspectable, check for a normal interatable
+            //item isn't inspectable, check for a normal interactable
             else if (hitTransform.TryGetComponent(out IInteractable interactable))
             {
                 interactable.Interact(this);
