@@ -44,9 +44,11 @@ namespace UnityEngine.InputSystem
 
         public void Disable() => enabledActions.Remove(this);
 
+        internal bool IsComposite => controls.Length == 4;
+
         internal void Change(bool wasOn, bool on)
         {
-            Vector2 value = controls.Length == 4 ? new Vector2(controls[3].value.x - controls[2].value.x, controls[0].value.x - controls[1].value.x) : controls[0].value;
+            Vector2 value = IsComposite ? new Vector2(controls[3].value.x - controls[2].value.x, controls[0].value.x - controls[1].value.x) : controls[0].value;
             if (on && !wasOn) { started?.Invoke(new CallbackContext(value, 1)); }
             if (on) { performed?.Invoke(new CallbackContext(value, 2)); }
             else if (wasOn) { canceled?.Invoke(new CallbackContext(value, 3)); }
@@ -131,7 +133,7 @@ namespace UnityEngine.InputSystem
                 {
                     current = null;
                     selectedControl = control;
-                    int first = action.controls.Length == 4 ? 1 : 0;
+                    int first = action.IsComposite ? 1 : 0;
                     for (int i = 0; i < action.controls.Length; i++)
                     {
                         if (bindingIndex < 0 || bindingIndex == i + first) { action.controls[i] = control; }
